@@ -1,0 +1,7 @@
+namespace QuadeRex.Device.Manager
+{
+    public interface IDeviceOTACallback
+    {
+        void OtaSendProgress(int progress);    /* 发送进度信息  */
+    }
+}

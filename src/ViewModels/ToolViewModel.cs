@@ -1,0 +1,9 @@
+namespace QuadeRex.ViewModels
+{
+     class ToolViewModel
+    {
+        public ToolViewModel()
+        {
+        }
+    }
+}
