@@ -1,7 +1,5 @@
-using DryIoc;
 using QuadeRex.Common;
 using QuadeRex.Core;
-using QuadeRex.Core.Right;
 using QuadeRex.Device.Cmds;
 using QuadeRex.Utils;
 using Microsoft.Win32;
@@ -10,7 +8,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Timers;
-using System.Windows.Documents;
 using Timer = System.Timers.Timer;
 
 namespace QuadeRex.Device.Manager

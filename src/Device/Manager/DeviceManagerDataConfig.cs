@@ -1,4 +1,3 @@
-using DryIoc;
 using QuadeRex.Common;
 using QuadeRex.Device.Cmds;
 using QuadeRex.Utils;

@@ -1,5 +1,4 @@
 using System.Management;
-using System.Management.Instrumentation;
 
 namespace QuadeRex.Device.Manager.USB
 {
