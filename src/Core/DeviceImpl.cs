@@ -48,6 +48,14 @@ namespace QuadeRex.Core
             return true;
         }
 
+        /// <summary>
+        /// Dongle 是否仍在本机
+        /// </summary>
+        public bool IsPresent()
+        {
+            return Devices.GetHidDeviceOrNull(VENDOR_ID, PRODUCT_ID) != null;
+        }
+
         public bool IsOpen()
         {
             return hidStream != null;

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using HidSharp;
+using QuadeRex.Core;
+using QuadeRex.Device.Manager;
+using QuadeRex.Stubs;
+using Xunit;
+
+namespace QuadeRex.Tests
+{
+    [CollectionDefinition("DeviceManager", DisableParallelization = true)]
+    public class DeviceManagerCollection
+    {
+    }
+
+    /// <summary>
+    /// Puts a fresh dongle stand-in under DeviceImpl and opens it through the program's DeviceManager.
+    /// </summary>
+    public abstract class DeviceTestBase : IDisposable
+    {
+        protected static readonly ConcurrentQueue<DeviceDataTypeEnum> DataUpdates = new ConcurrentQueue<DeviceDataTypeEnum>();
+        protected static readonly ConcurrentQueue<DeviceConnectStatusEnum> StatusChanges = new ConcurrentQueue<DeviceConnectStatusEnum>();
+
+        protected readonly DongleStandIn dongle = new DongleStandIn();
+        protected readonly DeviceManager manager = DeviceManager.Instance;
+
+        static DeviceTestBase()
+        {
+            DeviceManager.Instance.AddDeviceDataUpdatedCallback(DataUpdates.Enqueue);
+            DeviceManager.Instance.AddDeviceConnectStatusChangedCallback(StatusChanges.Enqueue);
+        }
+
+        protected DeviceTestBase()
+        {
+            DeviceImpl.Devices = dongle.Devices;
+            manager.Init();
+            manager.OpenHID();
+            DataUpdates.Clear();
+            StatusChanges.Clear();
+        }
+
+        public void Dispose()
+        {
+            manager.CloseHID();
+            DeviceImpl.Devices = DeviceList.Local;
+        }
+
+        protected static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Thread.Sleep(5);
+            }
+        }
+    }
+}
