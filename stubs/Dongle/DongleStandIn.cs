@@ -2,7 +2,9 @@
 // under DeviceImpl at the HID stream (DeviceImpl.Devices = standIn.Devices): it takes output
 // reports and gives input reports as the dongle would, and answers each request frame from its
 // own state (identities, versions, battery, every setting; a headset that can be offline, whose
-// replies then carry status 0x02; reports the headset sends on its own).
+// replies then carry status 0x02; reports the headset sends on its own). It also takes a firmware
+// upgrade: start, numbered packets each acknowledged, a check that the whole image came, data
+// migration progress, and on finish the new version.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -46,6 +48,17 @@ namespace QuadeRex.Stubs
         public byte SoundEQType = 2;
         public byte[] SoundEQ = new byte[18];
         public byte MicStatus;
+
+        // upgrade
+        private byte upgradeTarget;
+        private int upgradeSize;
+        private byte[] upgradeVersion;
+        private MemoryStream upgradeImage;
+        private int upgradeMigration;
+        private int upgradeNextIndex;
+
+        /// <summary>The image of the last finished upgrade.</summary>
+        public byte[] UpgradedImage { get; private set; }
 
         /// <summary>Every request frame written to the dongle, as received.</summary>
         public List<byte[]> Requests { get; } = new List<byte[]>();
@@ -150,8 +163,53 @@ namespace QuadeRex.Stubs
         /// <summary>The reply data to one request, or null when the dongle does not know it.</summary>
         protected virtual byte[] Answer(byte type, byte[] data)
         {
+            const byte STATUS_FAILED = 0x01;
             switch (type)
             {
+                case HeadsetCMDEnumUtils.UPGRADE_START:
+                    if (data[0] == 0x02 && !HeadsetOnline)
+                    {
+                        return new[] { STATUS_OFFLINE };
+                    }
+                    upgradeTarget = data[0];
+                    upgradeSize = BitConverter.ToInt32(data, 1);
+                    upgradeVersion = data[5..9];
+                    upgradeImage = new MemoryStream();
+                    upgradeMigration = 0;
+                    upgradeNextIndex = 0;
+                    return new[] { STATUS_OK };
+                case HeadsetCMDEnumUtils.UPGRADE_PACKET:
+                    int index = data[0] | data[1] << 8;
+                    if (upgradeImage == null || index != upgradeNextIndex)
+                    {
+                        return new[] { STATUS_FAILED, data[0], data[1] };
+                    }
+                    upgradeImage.Write(data, 2, data.Length - 2);
+                    upgradeNextIndex++;
+                    return new[] { STATUS_OK, data[0], data[1] };
+                case HeadsetCMDEnumUtils.UPGRADE_MIGRATION_GET:
+                    if (upgradeImage == null || upgradeImage.Length != upgradeSize)
+                    {
+                        return new[] { STATUS_FAILED, (byte)0 };
+                    }
+                    upgradeMigration = Math.Min(100, upgradeMigration + 50);
+                    return new[] { STATUS_OK, (byte)upgradeMigration };
+                case HeadsetCMDEnumUtils.UPGRADE_FINISH:
+                    if (upgradeImage == null || upgradeImage.Length != upgradeSize || upgradeMigration < 100)
+                    {
+                        return new[] { STATUS_FAILED };
+                    }
+                    if (upgradeTarget == 0x01)
+                    {
+                        DongleVersion = upgradeVersion;
+                    }
+                    else
+                    {
+                        HeadsetVersion = upgradeVersion;
+                    }
+                    UpgradedImage = upgradeImage.ToArray();
+                    upgradeImage = null;
+                    return new[] { STATUS_OK };
                 case HeadsetCMDEnumUtils.DONGLE_PRODUCT_GET:
                     return Concat(STATUS_OK, DongleProduct);
                 case HeadsetCMDEnumUtils.DONGLE_VERSION_GET:

@@ -10,5 +10,8 @@ namespace QuadeRex.Device.Manager
 
         // 设备数据模型更新
         public delegate void DeviceDataUpdated(DeviceDataTypeEnum dataType);
+
+        // 固件升级状态，在升级线程中回调
+        public delegate void UpgradeStatusChanged(UpgradeStatusEnum status, int percent);
     }
 }

@@ -31,6 +31,9 @@ namespace QuadeRex.Device.Manager
         // Headset 命令处理器
         private HeadsetCMDHandler headsetCMDHandler;
 
+        // 固件升级
+        private DongleUpdateHandler dongleUpdateHandler;
+
         // USB 插拔检测（Windows）
         private USBDongleDetector usbDongleDetector;
 
@@ -89,6 +92,7 @@ namespace QuadeRex.Device.Manager
             deviceImpl = new DeviceImpl();
             deviceDataModel = new DeviceDataModel();
             headsetCMDHandler = new HeadsetCMDHandler(deviceDataModel, DeviceDataUpdatedHandle);
+            dongleUpdateHandler = new DongleUpdateHandler(SendHeadsetCMD);
 
             deviceConnectStatus = DeviceConnectStatusEnum.Disconnected;
             readThreadStatus = OpenStatusEnum.Open;
@@ -292,7 +296,14 @@ namespace QuadeRex.Device.Manager
                 return;
             }
 
-            headsetCMDHandler.ParseHeadsetCMD(model);
+            if (dongleUpdateHandler.IsUpgradeCMD(model.Type))
+            {
+                dongleUpdateHandler.ParseUpgradeCMD(model);
+            }
+            else
+            {
+                headsetCMDHandler.ParseHeadsetCMD(model);
+            }
         }
 
         #endregion
@@ -432,6 +443,38 @@ namespace QuadeRex.Device.Manager
         public bool SendMicStatusGetCMD()
         {
             return SendHeadsetCMD(HeadsetCMDEnumUtils.MIC_STATUS_GET, null);
+        }
+
+        #endregion
+
+        #region 固件升级
+
+        public bool IsDongleFile(string path)
+        {
+            return DongleUpdateHandler.IsFWFile(path, DongleUpdateHandler.TARGET_DONGLE);
+        }
+
+        public bool IsHeadsetFile(string path)
+        {
+            return DongleUpdateHandler.IsFWFile(path, DongleUpdateHandler.TARGET_HEADSET);
+        }
+
+        /// <summary>
+        /// 固件文件的 4 字节版本，不是固件文件时为 null
+        /// </summary>
+        public byte[] ReadFWFileVersion(string path)
+        {
+            return DongleUpdateHandler.ReadFWFileVersion(path);
+        }
+
+        public void UpgradeDongle(string path, DeviceCallback.UpgradeStatusChanged callback)
+        {
+            dongleUpdateHandler.Upgrade(path, DongleUpdateHandler.TARGET_DONGLE, callback);
+        }
+
+        public void UpgradeHeadset(string path, DeviceCallback.UpgradeStatusChanged callback)
+        {
+            dongleUpdateHandler.Upgrade(path, DongleUpdateHandler.TARGET_HEADSET, callback);
         }
 
         #endregion

@@ -34,6 +34,16 @@ public class HeadsetCMDEnumUtils
     public const byte HEAR_YOURSELF_STATUS_GET = 0x22;
     public const byte HEAR_YOURSELF_STATUS_SET = 0x23;
 
+    // 固件升级
+    // 开始：目标(1) 大小(4) 版本(4)；响应：状态
+    public const byte UPGRADE_START = 0x40;
+    // 数据包：序号(2) 数据(n)；响应：状态 序号(2)
+    public const byte UPGRADE_PACKET = 0x41;
+    // 数据迁移进度：目标(1)；响应：状态 百分比(1)
+    public const byte UPGRADE_MIGRATION_GET = 0x42;
+    // 结束：目标(1)；响应：状态
+    public const byte UPGRADE_FINISH = 0x43;
+
     public const byte SOUND_EQ_RECEIVE = 0x80;
     public const byte MIC_STATUS_RECEIVE = 0x81;
 
@@ -64,6 +74,8 @@ public class HeadsetCMDEnumUtils
     public static bool IsMicStatusGetCMDResponse(byte type) { return type == MIC_STATUS_GET; }
     public static bool IsHearYourselfStatusGetCMDResponse(byte type) { return type == HEAR_YOURSELF_STATUS_GET; }
     public static bool IsHearYourselfStatusSetCMDResponse(byte type) { return type == HEAR_YOURSELF_STATUS_SET; }
+
+    public static bool IsUpgradeCMDResponse(byte type) { return type >= UPGRADE_START && type <= UPGRADE_FINISH; }
 
     public static bool IsSoundEQCMDReceive(byte type) { return type == SOUND_EQ_RECEIVE; }
     public static bool IsMicStatusCMDReceive(byte type) { return type == MIC_STATUS_RECEIVE; }
