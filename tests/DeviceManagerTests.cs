@@ -10,7 +10,7 @@ using Xunit;
 namespace QuadeRex.Tests
 {
     // Jobs 3 to 6 through DeviceManager, DeviceImpl, the read loop, the parser and the handler.
-    [Collection("DeviceManager")]
+    [Collection("Shared")]
     public class DeviceManagerTests : DeviceTestBase
     {
         private HeadsetDataModel Headset => manager.DeviceDataModel().HeadsetDataModel;

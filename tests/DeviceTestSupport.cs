@@ -9,8 +9,9 @@ using Xunit;
 
 namespace QuadeRex.Tests
 {
-    [CollectionDefinition("DeviceManager", DisableParallelization = true)]
-    public class DeviceManagerCollection
+    // DeviceManager, ConfigManager, LogUtil and the app data folder are shared by the whole process.
+    [CollectionDefinition("Shared", DisableParallelization = true)]
+    public class SharedCollection
     {
     }
 

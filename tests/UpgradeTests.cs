@@ -8,7 +8,7 @@ using Xunit;
 namespace QuadeRex.Tests
 {
     // Job 8: firmware upgrade over HID through DeviceManager, the sender and the dongle stand-in.
-    [Collection("DeviceManager")]
+    [Collection("Shared")]
     public class UpgradeTests : DeviceTestBase
     {
         private readonly ConcurrentQueue<(UpgradeStatusEnum Status, int Percent)> progress = new ConcurrentQueue<(UpgradeStatusEnum, int)>();

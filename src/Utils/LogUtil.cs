@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using QuadeRex.Config;
 
 /**
  * LogUtil
@@ -8,6 +10,10 @@ namespace QuadeRex.Utils
     public class LogUtil
     {
         public delegate void Callback(string content);
+
+        private static readonly string LOG_FILE_NAME = "log.txt";
+
+        private static readonly object fileLock = new object();
 
         private static Callback callback;
 
@@ -27,10 +33,36 @@ namespace QuadeRex.Utils
         {
             string line = DateTimeUtils.GetDateTimeFormatYYYYMMDD_HHMMSSSS(DateTime.Now) + " " + tag + ": " + content + Environment.NewLine;
 
+            if (ConfigManager.IsLogEnable)
+            {
+                WriteFile(line);
+            }
+
             Callback logCallback = callback;
             if (logCallback != null)
             {
                 logCallback(line);
+            }
+        }
+
+        /**
+         * @brief 写入程序数据目录的日志文件，超过大小时重新开始
+         */
+        private static void WriteFile(string line)
+        {
+            lock (fileLock)
+            {
+                try
+                {
+                    string directory = FileUtils.GetAppDataDirectory();
+                    string path = FileUtils.PathCombine(directory, LOG_FILE_NAME);
+                    FileUtils.CreateDirectory(directory);
+                    FileUtils.CheckFileSizeAndTruncate(path);
+                    File.AppendAllText(path, line);
+                }
+                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+                {
+                }
             }
         }
     }
