@@ -118,7 +118,7 @@ namespace QuadeRex.Utils
                             bool isMatch = false;
                             if (!string.IsNullOrEmpty(fileMD5))
                             {
-                                isMatch = MD5Utils.MD5Equal(MD5Utils.GetMD5FilePath(file_path_tmp), fileMD5);
+                                isMatch = MD5Utils.MD5Equal(file_path_tmp, fileMD5);
                             }
                             else
                             {
@@ -137,6 +137,8 @@ namespace QuadeRex.Utils
                             }
                             else
                             {
+                                has_error = true;
+
                                 ret = FileDownloadStatus.ChecksumFailed;
                                 if (callback != null)
                                 {

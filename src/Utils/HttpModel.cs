@@ -34,6 +34,22 @@ namespace QuadeRex.Utils
 
 
 
+        /*
+         *  设置 QUADEREX_UPDATE_SERVER（例如 http://127.0.0.1:5080）时，请求发往该服务器
+         */
+        public static readonly string UPGRADE_SERVER_SETTING = "QUADEREX_UPDATE_SERVER";
+
+        private static string ApplyServerSetting(string url)
+        {
+            string server = System.Environment.GetEnvironmentVariable(UPGRADE_SERVER_SETTING);
+            if (string.IsNullOrEmpty(server))
+            {
+                return url;
+            }
+
+            return server.TrimEnd('/') + new System.Uri(url).PathAndQuery;
+        }
+
         public static string GetUpgradeApiAppUrl()
         {
             if (ENV == ENV_DEBUG)
@@ -48,20 +64,20 @@ namespace QuadeRex.Utils
         {
             if (ENV == ENV_DEBUG)
             {
-                return UPGRADE_API_DONGLE_FW_URL_TEST;
+                return ApplyServerSetting(UPGRADE_API_DONGLE_FW_URL_TEST);
             }
 
-            return UPGRADE_API_DONGLE_FW_URL_RELEASE;
+            return ApplyServerSetting(UPGRADE_API_DONGLE_FW_URL_RELEASE);
         }
 
         public static string GetUpgradeApiDeviceFWUrl()
         {
             if (ENV == ENV_DEBUG)
             {
-                return UPGRADE_API_DEVICE_FW_URL_TEST;
+                return ApplyServerSetting(UPGRADE_API_DEVICE_FW_URL_TEST);
             }
 
-            return UPGRADE_API_DEVICE_FW_URL_RELEASE;
+            return ApplyServerSetting(UPGRADE_API_DEVICE_FW_URL_RELEASE);
         }
 
     }
