@@ -59,7 +59,7 @@ namespace QuadeRex.Config
         /// <summary>
         /// 日志是否写入日志文件
         /// </summary>
-        public static bool IsLogEnable { get; private set; }
+        public static bool IsLogEnable => Instance.config.LogEnable;
 
         public static ConfigManager Instance
         {
@@ -105,7 +105,6 @@ namespace QuadeRex.Config
             }
 
             config = model ?? new ConfigModel();
-            IsLogEnable = config.LogEnable;
         }
 
         private void Save()

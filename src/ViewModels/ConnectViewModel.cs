@@ -6,7 +6,6 @@ using Prism.Regions;
 using QuadeRex.Common;
 using QuadeRex.Device.Manager;
 using QuadeRex.Common.Models;
-using Color = DryIoc.Color;
 using QuadeRex.Device.Cmds;
 using QuadeRex.Utils;
 

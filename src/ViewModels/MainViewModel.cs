@@ -1,6 +1,5 @@
 using QuadeRex.Common;
 using QuadeRex.Core;
-using QuadeRex.Models;
 using QuadeRex.Device.Manager;
 using QuadeRex.Extensions;
 using Prism.Events;

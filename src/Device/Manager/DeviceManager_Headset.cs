@@ -153,10 +153,16 @@ namespace QuadeRex.Device.Manager
 
         #region 连接
 
+        /// <summary>
+        /// 打开 Dongle；打开失败时，之前已连接的 Dongle 已关闭
+        /// </summary>
         public bool OpenHID()
         {
             bool isOpen = deviceImpl.Open();
-            DeviceConnectStatusChangedHandle(isOpen ? DeviceConnectStatusEnum.Connected : DeviceConnectStatusEnum.Disconnected);
+            if (isOpen || IsConnected())
+            {
+                DeviceConnectStatusChangedHandle(isOpen ? DeviceConnectStatusEnum.Connected : DeviceConnectStatusEnum.Disconnected);
+            }
             return isOpen;
         }
 

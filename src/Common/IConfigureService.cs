@@ -1,0 +1,10 @@
+namespace QuadeRex.Common
+{
+    /// <summary>
+    /// 程序启动后配置
+    /// </summary>
+    public interface IConfigureService
+    {
+        void Configure();
+    }
+}
