@@ -15,10 +15,7 @@ namespace QuadeRex.Tests
 
         public ConfigTests()
         {
-            // On Linux the app data folder is XDG_CONFIG_HOME, and only when it exists.
-            string appData = Path.Combine(Path.GetTempPath(), "quaderex-tests-" + Environment.ProcessId);
-            Directory.CreateDirectory(appData);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            TestAppData.Use();
             config.Load();
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Threading;
 using HidSharp;
 using QuadeRex.Core;
@@ -13,6 +14,17 @@ namespace QuadeRex.Tests
     [CollectionDefinition("Shared", DisableParallelization = true)]
     public class SharedCollection
     {
+    }
+
+    public static class TestAppData
+    {
+        /// <summary>Points the app data folder at a temporary one (on Linux: XDG_CONFIG_HOME, which must exist).</summary>
+        public static void Use()
+        {
+            string appData = Path.Combine(Path.GetTempPath(), "quaderex-tests-" + Environment.ProcessId);
+            Directory.CreateDirectory(appData);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+        }
     }
 
     /// <summary>

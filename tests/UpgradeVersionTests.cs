@@ -23,9 +23,7 @@ namespace QuadeRex.Tests
 
         public UpgradeVersionTests()
         {
-            string appData = Path.Combine(Path.GetTempPath(), "quaderex-tests-" + Environment.ProcessId);
-            Directory.CreateDirectory(appData);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            TestAppData.Use();
 
             manager.GetDeviceInfo();
             WaitFor(() => manager.DeviceDataModel().HeadsetDataModel.BatteryInfoData != null);
