@@ -120,6 +120,17 @@ namespace QuadeRex.Config
             }
         }
 
+        /// <summary>
+        /// 监听者的副本，通知时不持有锁
+        /// </summary>
+        private static T[] GetCallbacks<T>(List<T> list)
+        {
+            lock (list)
+            {
+                return list.ToArray();
+            }
+        }
+
         #region 肤色
 
         public bool IsSkinLightType()
@@ -137,12 +148,7 @@ namespace QuadeRex.Config
             config.SkinType = skinType;
             Save();
 
-            Callback.ConfigSkinTypeChanged[] callbacks;
-            lock (listSkinTypeChanged)
-            {
-                callbacks = listSkinTypeChanged.ToArray();
-            }
-            foreach (Callback.ConfigSkinTypeChanged callback in callbacks)
+            foreach (Callback.ConfigSkinTypeChanged callback in GetCallbacks(listSkinTypeChanged))
             {
                 callback(skinType);
             }
@@ -170,12 +176,7 @@ namespace QuadeRex.Config
             config.LanguageType = languageType;
             Save();
 
-            Callback.ConfigLanguageTypeChanged[] callbacks;
-            lock (listLanguageTypeChanged)
-            {
-                callbacks = listLanguageTypeChanged.ToArray();
-            }
-            foreach (Callback.ConfigLanguageTypeChanged callback in callbacks)
+            foreach (Callback.ConfigLanguageTypeChanged callback in GetCallbacks(listLanguageTypeChanged))
             {
                 callback(languageType);
             }
