@@ -36,9 +36,10 @@ namespace QuadeRex.Tests
         }
 
         [Fact]
-        public void GetDeviceInfoFillsProductVersionAndBattery()
+        public void OpeningTheDongleReadsProductVersionAndBattery()
         {
-            manager.GetDeviceInfo();
+            manager.CloseHID();
+            manager.OpenHID();
 
             WaitFor(() => Headset.BatteryInfoData != null && Headset.DeviceVersionData != null);
             Assert.Equal(dongle.DongleProduct[0], Headset.DongleProductData.ProductType);
@@ -136,13 +137,13 @@ namespace QuadeRex.Tests
             manager.ReadThreadStatus = OpenStatusEnum.Close;
             Thread.Sleep(manager.ReadThreadTimeInterval * 3);
 
-            manager.SendBatteryInfoGetCMD();
+            manager.SendPlayVolumeGetCMD();
             Thread.Sleep(manager.ReadThreadTimeInterval * 3);
-            Assert.Null(Headset.BatteryInfoData);
+            Assert.Null(Headset.PlayVolumeData);
             Assert.Empty(DataUpdates);
 
             manager.ReadThreadStatus = OpenStatusEnum.Open;
-            WaitFor(() => Headset.BatteryInfoData != null);
+            WaitFor(() => Headset.PlayVolumeData != null);
         }
     }
 }

@@ -49,8 +49,11 @@ namespace QuadeRex.Tests
             DeviceImpl.Devices = dongle.Devices;
             manager.Init();
             manager.OpenHID();
+            // Opening asks for the device info; the battery is its last reply.
+            WaitFor(() => manager.DeviceDataModel().HeadsetDataModel.BatteryInfoData != null);
             DataUpdates.Clear();
             StatusChanges.Clear();
+            dongle.Requests.Clear();
         }
 
         public void Dispose()

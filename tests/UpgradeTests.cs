@@ -63,9 +63,8 @@ namespace QuadeRex.Tests
 
             manager.SendDongleVersionGetCMD();
             manager.SendHeadsetDeviceVersionGetCMD();
-            WaitFor(() => manager.DeviceDataModel().HeadsetDataModel.DeviceVersionData != null);
             var headset = manager.DeviceDataModel().HeadsetDataModel;
-            Assert.Equal(version, target == 1 ? headset.DongleVersionData.Version : headset.DeviceVersionData.Version);
+            WaitFor(() => version.SequenceEqual(target == 1 ? headset.DongleVersionData.Version : headset.DeviceVersionData.Version));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using QuadeRex.Stubs;
 using QuadeRex.Upgrade;
 using QuadeRex.Upgrade.Models;
@@ -24,9 +25,6 @@ namespace QuadeRex.Tests
         public UpgradeVersionTests()
         {
             TestAppData.Use();
-
-            manager.GetDeviceInfo();
-            WaitFor(() => manager.DeviceDataModel().HeadsetDataModel.BatteryInfoData != null);
         }
 
         private string AddFile(byte target, params byte[] version)
@@ -45,11 +43,11 @@ namespace QuadeRex.Tests
             return port;
         }
 
-        private void Check(string server)
+        private void Check(string server, int count = 2)
         {
             Environment.SetEnvironmentVariable(HttpApiUtils.UPGRADE_SERVER_SETTING, server);
             UpgradeVersionManager.Instance.CheckFirmwareVersion((type, status, data, path) => results[type] = (status, data, path));
-            WaitFor(() => results.Count == 2);
+            WaitFor(() => results.Count == count);
             Environment.SetEnvironmentVariable(HttpApiUtils.UPGRADE_SERVER_SETTING, null);
         }
 
@@ -96,6 +94,28 @@ namespace QuadeRex.Tests
             Assert.Equal(UpgradeVersionStatusEnum.VersionDownloadFailed, results[UpgradeVersionTypeEnum.HeadsetDevice].Status);
             Assert.Null(results[UpgradeVersionTypeEnum.HeadsetDevice].Path);
             Assert.True(NoDownloadLeft());
+        }
+
+        [Fact]
+        public void HeadsetWithNoVersionIsOfferedNothing()
+        {
+            AddFile(1, dongle.DongleVersion);
+            AddFile(2, 7, 0, 0, 0);
+            dongle.HeadsetOnline = false;
+            manager.SendHeadsetDeviceVersionGetCMD();
+            WaitFor(() => manager.DeviceDataModel().HeadsetDataModel.DeviceVersionData == null);
+            string downloads = Directory.CreateDirectory(FileUtils.GetBaseFilePath("firmware")).FullName;
+            int files = Directory.GetFiles(downloads).Length;
+
+            using (UpdateServerStandIn server = new UpdateServerStandIn(folder, FreePort()))
+            {
+                Check(server.BaseUrl, 1);
+                Thread.Sleep(300);
+            }
+
+            Assert.Equal(UpgradeVersionStatusEnum.VersionEqual, results[UpgradeVersionTypeEnum.HeadsetDongle].Status);
+            Assert.Single(results);
+            Assert.Equal(files, Directory.GetFiles(downloads).Length);
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace QuadeRex.Upgrade
         }
 
         /// <summary>
-        /// 在后台检查 Dongle 与耳机的固件，每种类型回调一次
+        /// 在后台检查 Dongle 与耳机的固件，每种类型回调一次；数据模型中没有版本的设备不回调
         /// </summary>
         public void CheckFirmwareVersion(Callback callback)
         {
@@ -47,6 +47,13 @@ namespace QuadeRex.Upgrade
 
         private void CheckFirmwareVersion(UpgradeVersionTypeEnum type, string url, HeadsetVersionInfoData current, Callback callback)
         {
+            string currentVersion = current != null ? HeadsetCMDDataUtil.VersionFormat(current.Version) : "";
+            if (string.IsNullOrEmpty(currentVersion))
+            {
+                LogUtil.Info(TAG, "CheckFirmwareVersion, " + type + ", no device version");
+                return;
+            }
+
             UpgradeFirmwareVersionData versionData = null;
             HttpResModel res = HttpGet(url);
             if (res.IsOK() && res.IsResStringValid())
@@ -67,7 +74,7 @@ namespace QuadeRex.Upgrade
                 return;
             }
 
-            int compare = CompareVersion(versionData.VersionName, current != null ? HeadsetCMDDataUtil.VersionFormat(current.Version) : "");
+            int compare = CompareVersion(versionData.VersionName, currentVersion);
             LogUtil.Info(TAG, "CheckFirmwareVersion, " + type + ", server = " + versionData.VersionName + ", compare = " + compare);
             if (compare == 0)
             {

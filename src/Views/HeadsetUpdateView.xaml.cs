@@ -5,6 +5,7 @@ using QuadeRex.Device.Manager.Models;
 using QuadeRex.Upgrade;
 using QuadeRex.Upgrade.Models;
 using QuadeRex.Utils;
+using QuadeRex.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -316,6 +317,11 @@ namespace QuadeRex.Views
             BtnHeadsetUpdate.Content = PageViewUtils.GetLanguageString(TextConstUtils.HeadsetUpdate_UpdateStatusBeginUpdateTitle);
             LabelDongleFWUpdateStatus.Text = "";
             LabelHeadsetFWUpdateStatus.Text = "";
+        }
+
+        private void BtnCloseClick(object sender, RoutedEventArgs e)
+        {
+            MainViewModel.PopPage();
         }
 
         /// <summary>

@@ -154,7 +154,7 @@ namespace QuadeRex.Device.Manager
         #region 连接
 
         /// <summary>
-        /// 打开 Dongle；打开失败时，之前已连接的 Dongle 已关闭
+        /// 打开 Dongle 并读取设备信息；打开失败时，之前已连接的 Dongle 已关闭
         /// </summary>
         public bool OpenHID()
         {
@@ -162,6 +162,11 @@ namespace QuadeRex.Device.Manager
             if (isOpen || IsConnected())
             {
                 DeviceConnectStatusChangedHandle(isOpen ? DeviceConnectStatusEnum.Connected : DeviceConnectStatusEnum.Disconnected);
+            }
+            if (isOpen)
+            {
+                // 在数据模型清空之后，回复才不会丢失
+                GetDeviceInfo();
             }
             return isOpen;
         }
