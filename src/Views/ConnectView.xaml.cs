@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using QuadeRex.Config;
 using QuadeRex.Utils;
 
 namespace QuadeRex.Views
@@ -11,8 +12,32 @@ namespace QuadeRex.Views
         public ConnectView()
         {
             InitializeComponent();
+
+            UpdateSkinType();
+            UpdateLanguage();
+
+            ConfigManager.Instance.AddConfigSkinTypeChangedCallback(ConfigSkinTypeChangedHandle);
+            ConfigManager.Instance.AddConfigLanguageTypeChangedCallback(ConfigLanguageTypeChangedHandle);
+        }
+
+        private void UpdateSkinType()
+        {
             PageViewUtils.SetDefaultUI(this);
+        }
+
+        private void UpdateLanguage()
+        {
             LabelTips.Text = PageViewUtils.GetLanguageString(TextConstUtils.Connect_InsertDongle);
+        }
+
+        private void ConfigSkinTypeChangedHandle(int skinType)
+        {
+            UpdateSkinType();
+        }
+
+        private void ConfigLanguageTypeChangedHandle(int languageType)
+        {
+            UpdateLanguage();
         }
     }
 }

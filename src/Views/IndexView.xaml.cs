@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using QuadeRex.Config;
 using QuadeRex.Extensions;
 using QuadeRex.Utils;
 using QuadeRex.ViewModels;
@@ -14,10 +15,34 @@ namespace QuadeRex.Views
         public IndexView()
         {
             InitializeComponent();
+
+            UpdateSkinType();
+            UpdateLanguage();
+
+            ConfigManager.Instance.AddConfigSkinTypeChangedCallback(ConfigSkinTypeChangedHandle);
+            ConfigManager.Instance.AddConfigLanguageTypeChangedCallback(ConfigLanguageTypeChangedHandle);
+        }
+
+        private void UpdateSkinType()
+        {
             PageViewUtils.SetDefaultUI(this);
+        }
+
+        private void UpdateLanguage()
+        {
             BtnHeadsetUpdate.Content = PageViewUtils.GetLanguageString(TextConstUtils.Index_HeadsetUpdate);
             BtnHeadsetTouch.Content = PageViewUtils.GetLanguageString(TextConstUtils.Index_HeadsetTouch);
             BtnTool.Content = PageViewUtils.GetLanguageString(TextConstUtils.Index_Tool);
+        }
+
+        private void ConfigSkinTypeChangedHandle(int skinType)
+        {
+            UpdateSkinType();
+        }
+
+        private void ConfigLanguageTypeChangedHandle(int languageType)
+        {
+            UpdateLanguage();
         }
 
         private void BtnHeadsetUpdateClick(object sender, RoutedEventArgs e)

@@ -1,5 +1,7 @@
 using System.Windows;
+using QuadeRex.Config;
 using QuadeRex.Extensions;
+using QuadeRex.Utils;
 using QuadeRex.ViewModels;
 
 namespace QuadeRex.Views
@@ -12,6 +14,20 @@ namespace QuadeRex.Views
         public MainWindow()
         {
             InitializeComponent();
+
+            UpdateSkinType();
+
+            ConfigManager.Instance.AddConfigSkinTypeChangedCallback(ConfigSkinTypeChangedHandle);
+        }
+
+        private void UpdateSkinType()
+        {
+            PageViewUtils.SetDefaultUI(this);
+        }
+
+        private void ConfigSkinTypeChangedHandle(int skinType)
+        {
+            UpdateSkinType();
         }
 
         private void BtnMenuClick(object sender, RoutedEventArgs e)
