@@ -24,7 +24,6 @@ namespace QuadeRex.Tests
             Assert.Equal(dongle.DevicePath, manager.GetHID());
             Assert.Equal(new[] { DeviceConnectStatusEnum.Connected }, StatusChanges);
 
-            manager.SendBatteryInfoGetCMD();
             WaitFor(() => Headset.BatteryInfoData != null);
 
             manager.CloseHID();
