@@ -81,7 +81,7 @@ namespace QuadeRex.Device.Cmds
                 int index = 0;
                 if (sendModel.channelMask == ConstUtil.CHANNEL_INDEX_RIGHT)
                 {
-                    index = 1;
+                    index = responseModels.Count - 1;
                 }
                 responseChannelUcc = responseModels[index].ucc;
                 responseChannelOpcodeSN = responseModels[index].opcodeSN;
