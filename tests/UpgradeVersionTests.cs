@@ -119,6 +119,36 @@ namespace QuadeRex.Tests
         }
 
         [Fact]
+        public void FileServedWithNoLengthIsDownloaded()
+        {
+            string file = AddFile(1, 1, 0, 0, 9);
+            byte[] body = File.ReadAllBytes(file);
+            string url = "http://127.0.0.1:" + FreePort() + "/";
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                listener.GetContextAsync().ContinueWith(t =>
+                {
+                    t.Result.Response.SendChunked = true;
+                    t.Result.Response.OutputStream.Write(body, 0, body.Length);
+                    t.Result.Response.Close();
+                });
+
+                Assert.Equal(FileDownloadStatus.DownloadSuccess, FileDownloadUtils.Download(null, url, folder, "chunked.bin", MD5Utils.GetMD5FilePath(file), null));
+            }
+
+            Assert.Equal(body, File.ReadAllBytes(Path.Combine(folder, "chunked.bin")));
+        }
+
+        [Fact]
+        public void ServerIsAskedOverHttpsWithoutTheSetting()
+        {
+            Assert.All(new[] { HttpApiUtils.GetUpgradeApiDongleFWUrl(), HttpApiUtils.GetUpgradeApiDeviceFWUrl() },
+                url => Assert.Equal(Uri.UriSchemeHttps, new Uri(url).Scheme));
+        }
+
+        [Fact]
         public void ServerThatDoesNotAnswerFails()
         {
             Check("http://127.0.0.1:" + FreePort());

@@ -76,7 +76,7 @@ namespace QuadeRex.Utils
                         byte[] bytes = new byte[maxLength];
                         do
                         {
-                            if (curLength + maxLength >= contentLength)
+                            if (contentLength >= 0 && curLength + maxLength >= contentLength)
                             {
                                 tmpLength = contentLength - curLength;
                             }
@@ -88,6 +88,11 @@ namespace QuadeRex.Utils
                             count = stream.Read(bytes, 0, tmpLength);
                             if (count <= 0)
                             {
+                                if (contentLength < 0)
+                                {
+                                    // 没有长度头时读到流结束即完成
+                                    contentLength = curLength;
+                                }
                                 break;
                             }
 
@@ -95,7 +100,7 @@ namespace QuadeRex.Utils
                             fs.Write(bytes, 0, count);
 
                             curLength = curLength + count;
-                            progress = (int)((curLength * 100.0) / contentLength);
+                            progress = contentLength > 0 ? (int)((curLength * 100.0) / contentLength) : 0;
                             if (tmpProgress != progress)
                             {
                                 tmpProgress = progress;

@@ -19,9 +19,9 @@ namespace QuadeRex.Utils
         public static readonly string UPGRADE_API_DONGLE_FW_URL_TEST = "http://203.0.113.10:10005/api/Ota/getDongleOta";
         public static readonly string UPGRADE_API_DEVICE_FW_URL_TEST = "http://203.0.113.10:10005/api/Ota/getProOta";
 
-        public static readonly string UPGRADE_API_APP_URL_RELEASE = "http://updates.example:8080/api/Ota/getDesktopApp";
-        public static readonly string UPGRADE_API_DONGLE_FW_URL_RELEASE = "http://updates.example:8080/api/Ota/getDongleOta";
-        public static readonly string UPGRADE_API_DEVICE_FW_URL_RELEASE = "http://updates.example:8080/api/Ota/getProOta";
+        public static readonly string UPGRADE_API_APP_URL_RELEASE = "https://updates.example:8080/api/Ota/getDesktopApp";
+        public static readonly string UPGRADE_API_DONGLE_FW_URL_RELEASE = "https://updates.example:8080/api/Ota/getDongleOta";
+        public static readonly string UPGRADE_API_DEVICE_FW_URL_RELEASE = "https://updates.example:8080/api/Ota/getProOta";
 
         private HttpApiUtils()
         {
