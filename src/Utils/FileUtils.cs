@@ -121,11 +121,12 @@ namespace QuadeRex.Utils
         }
 
 
-        public static void SaveBufferToFile(string path, byte[] buffer)
+        public static bool SaveBufferToFile(string path, byte[] buffer)
         {
+            bool ret = false;
             if (string.IsNullOrEmpty(path) || buffer == null)
             {
-                return;
+                return ret;
             }
 
             DeleteFile(path);
@@ -136,6 +137,7 @@ namespace QuadeRex.Utils
                 fs = new FileStream(path, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.ReadWrite);
                 fs.Write(buffer, 0, buffer.Length);
                 fs.Flush();
+                ret = true;
             }
             catch
             {
@@ -148,6 +150,8 @@ namespace QuadeRex.Utils
                     fs.Close();
                 }
             }
+
+            return ret;
         }
 
         public static bool MoveFile(string srcFilePath, string destFilePath)

@@ -55,7 +55,7 @@ namespace QuadeRex.Utils
             //检查文件是否存在，如果文件存在则进行计算，否则返回空值
             if (File.Exists(path))
             {
-                using (FileStream fs = new FileStream(path, FileMode.Open))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (MD5 md5 = new MD5CryptoServiceProvider())
                     {
