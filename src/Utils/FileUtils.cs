@@ -201,14 +201,14 @@ namespace QuadeRex.Utils
             }
 
             var directoryInfo = new DirectoryInfo(path);
-            directoryInfo.Attributes = (FileAttributes)0;
+            directoryInfo.Attributes = 0;
             File.SetAttributes(path, FileAttributes.Normal);
 
             FileAttributes attributes;
             foreach (var fsi in directoryInfo.GetFileSystemInfos())
             {
                 attributes = File.GetAttributes(fsi.FullName);
-                if ((int)FileAttributes.Directory == ((int)attributes & 0x10))
+                if (FileAttributes.Directory == (attributes & FileAttributes.Directory))
                 {
                     DeleteDirectory(fsi.FullName);
                 }
