@@ -12,6 +12,7 @@ using System.IO;
 using HidSharp;
 using QuadeRex.Core;
 using QuadeRex.Device.Command.Headset.Utils;
+using QuadeRex.Device.Manager.Handler;
 
 namespace QuadeRex.Stubs
 {
@@ -167,7 +168,7 @@ namespace QuadeRex.Stubs
             switch (type)
             {
                 case HeadsetCMDEnumUtils.UPGRADE_START:
-                    if (data[0] == 0x02 && !HeadsetOnline)
+                    if (data[0] == DongleUpdateHandler.TARGET_HEADSET && !HeadsetOnline)
                     {
                         return new[] { STATUS_OFFLINE };
                     }
@@ -199,7 +200,7 @@ namespace QuadeRex.Stubs
                     {
                         return new[] { STATUS_FAILED };
                     }
-                    if (upgradeTarget == 0x01)
+                    if (upgradeTarget == DongleUpdateHandler.TARGET_DONGLE)
                     {
                         DongleVersion = upgradeVersion;
                     }
