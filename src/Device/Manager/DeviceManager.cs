@@ -39,7 +39,7 @@ namespace QuadeRex.Device.Manager
 
         private BaseCmd lastCmd; // esp double 2
 
-        private int currentCmdConut;//当前命令计数
+        private int currentCmdCount;//当前命令计数
 
         private int bleCmdRetryCount; //命令重试计数 
 
