@@ -7,7 +7,7 @@ using Xunit;
 
 namespace QuadeRex.Tests
 {
-    // Jobs 11 and 12: settings persist, listeners are told, and the log file follows the log flag.
+    // Settings persist, listeners are told, and the log file follows the log flag.
     [Collection("Shared")]
     public class ConfigTests
     {

@@ -9,7 +9,8 @@ using Xunit;
 
 namespace QuadeRex.Tests
 {
-    // Jobs 3 to 6 through DeviceManager, DeviceImpl, the read loop, the parser and the handler.
+    // Connect, device info and headset settings through DeviceManager, DeviceImpl, the read loop,
+    // the parser and the handler.
     [Collection("Shared")]
     public class DeviceManagerTests : DeviceTestBase
     {

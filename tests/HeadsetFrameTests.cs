@@ -8,7 +8,7 @@ using Xunit;
 
 namespace QuadeRex.Tests
 {
-    // Job 4: a reply frame is checked by the parser and handled into the shared model.
+    // A reply frame is checked by the parser and handled into the shared model.
     public class HeadsetFrameTests
     {
         private readonly DeviceDataModel model = new DeviceDataModel();

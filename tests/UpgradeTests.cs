@@ -7,7 +7,7 @@ using Xunit;
 
 namespace QuadeRex.Tests
 {
-    // Job 8: firmware upgrade over HID through DeviceManager, the sender and the dongle stand-in.
+    // Firmware upgrade over HID through DeviceManager, the sender and the dongle stand-in.
     [Collection("Shared")]
     public class UpgradeTests : DeviceTestBase
     {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace QuadeRex.Tests
 {
-    // Job 9: the online firmware check against the update server stand-in, with the connected
+    // The online firmware check against the update server stand-in, with the connected
     // versions from the dongle stand-in.
     [Collection("Shared")]
     public class UpgradeVersionTests : DeviceTestBase
