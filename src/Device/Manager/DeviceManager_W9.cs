@@ -114,7 +114,7 @@ namespace QuadeRex.Device.Manager
                     }
                     else if (index == 4)
                     {
-                        cmdResponseBuffer[index] = (byte)(NotificationValueW9M.NOTIFICATION_RX_MAJOR_UPDATE & 0xff);
+                        cmdResponseBuffer[index] = NotificationValueW9M.NOTIFICATION_RX_MAJOR_UPDATE & 0xff;
                     }
                     else
                     {
@@ -179,7 +179,7 @@ namespace QuadeRex.Device.Manager
                     }
                     else if (index == 4)
                     {
-                        cmdResponseBuffer[index] = (byte)(NotificationValueW9M.NOTIFICATION_RX_MAJOR_UPDATE & 0xff);
+                        cmdResponseBuffer[index] = NotificationValueW9M.NOTIFICATION_RX_MAJOR_UPDATE & 0xff;
                     }
                     else
                     {
